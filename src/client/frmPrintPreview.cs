@@ -115,6 +115,8 @@ namespace lat
 
 		private void btnPrint_Click(object sender, System.EventArgs e)
 		{
+			// the preview has put its own controller into the document: print to the printer
+			m_doc.PrintController = new StandardPrintController();
 			m_doc.Print();
 		}
 	}
