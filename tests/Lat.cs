@@ -33,8 +33,8 @@ namespace lat.Tests
 		public static void LoadTables(string language)
 		{
 			GLOBAL.Language = language;
-			GLOBAL.Location = "Clinic Test";
-			GLOBAL.SubLocation = "Ward 1";
+			GLOBAL.Location = AppConfig.GetConfigValue("Location", "<< Your Name >>");
+			GLOBAL.SubLocation = AppConfig.GetConfigValue("SubLocation", "<< Your Additional Information >>");
 			GLOBAL.dtAnswers = LATMain.TextResourceToTable("resources.answers.txt");
 			GLOBAL.dtFields = LATMain.TextResourceToTable("resources.fields.txt");
 			GLOBAL.dtLanguages = LATMain.TextResourceToTable("resources.languages.txt");
@@ -77,16 +77,24 @@ namespace lat.Tests
 			return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 		}
 
-		/// <summary>Runs action and closes each message box that it shows.</summary>
-		public static void ClosingMessageBoxes(Action action)
+		/// <summary>Runs action; each message box that it shows is closed, each dialog of LAT's handed once to onDialog.</summary>
+		public static void WithDialogs(Action action, Action<Form> onDialog = null)
 		{
+			ArrayList handled = new ArrayList();
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
 				foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+				{
 					if (f.GetType().Name == "MessageBoxForm")
 						f.Close();
+					else if (f.Modal && f.GetType().Assembly == typeof(LATMain).Assembly && !handled.Contains(f))
+					{
+						handled.Add(f);
+						f.BeginInvoke(onDialog, f);   // outside the timer's tick, so that its own message boxes get closed too
+					}
+				}
 			};
 			timer.Start();
 			try

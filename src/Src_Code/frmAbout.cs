@@ -152,5 +152,13 @@ namespace lat
 			lblStep.Visible = false;
 			btnOK.Visible = true;
 		}
+
+		// Mono disables a form that was shown before when it is then shown as dialog (the splash, later the Info box)
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (Visible && Modal)
+				Enabled = true;
+		}
 	}
 }
