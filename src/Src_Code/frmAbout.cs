@@ -153,12 +153,16 @@ namespace lat
 			btnOK.Visible = true;
 		}
 
-		// Mono disables a form that was shown before when it is then shown as dialog (the splash, later the Info box)
+		// Mono disables a form that was shown before when it is then shown as dialog (the splash, later the Info box),
+		// and leaves it below its owner
 		protected override void OnVisibleChanged(EventArgs e)
 		{
 			base.OnVisibleChanged(e);
 			if (Visible && Modal)
+			{
 				Enabled = true;
+				BeginInvoke(new MethodInvoker(BringToFront));
+			}
 		}
 	}
 }
