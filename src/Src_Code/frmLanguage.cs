@@ -102,28 +102,18 @@ namespace lat
 		}
 		#endregion
 
-		private string Lookup(string keyfield, string key, string lookupfield)
-		{
-			foreach (DataRow lang in GLOBAL.dtLanguages.Rows)
-			{
-				if (lang[keyfield].ToString() == key)
-					return lang[lookupfield].ToString();
-			}
-			return "";
-		}
-
 		private void InitData()
 		{
 			foreach (DataRow lang in GLOBAL.dtLanguages.Rows)
 			{
 				cmbLanguage.AddItem(lang["LANGNATIVENAME"].ToString());
 			}
-			cmbLanguage.Text = Lookup("LANGID", Convert.ToString(AppConfig.GetConfigValue("Language", "EN")), "LANGNATIVENAME");
+			cmbLanguage.Text = frmSettings.Lookup("LANGID", Convert.ToString(AppConfig.GetConfigValue("Language", "EN")), "LANGNATIVENAME");
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			string strLangID	= Lookup("LANGNATIVENAME", cmbLanguage.Text, "LANGID");
+			string strLangID	= frmSettings.Lookup("LANGNATIVENAME", cmbLanguage.Text, "LANGID");
 			if (strLangID != "")
 				AppConfig.SetConfigValue("Language", strLangID);
 			Close();

@@ -254,7 +254,7 @@ namespace lat
 					i++;
 				}
 		}
-		private string Lookup(string keyfield, string key, string lookupfield)
+		internal static string Lookup(string keyfield, string key, string lookupfield)
 		{
 			foreach (DataRow lang in GLOBAL.dtLanguages.Rows)
 			{
