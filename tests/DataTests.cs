@@ -58,10 +58,15 @@ namespace lat.Tests
 		}
 
 		[Fact]
-		public void MissingDataFileCannotBeOpened()
+		public void MissingDataFileCannotBeOpenedAndLostOneIsReported()
 		{
 			Lat.NewHome();
 			Assert.ThrowsAny<Exception>(() => acc.ConnectToMDB(Path.Combine(Lat.Home, "missing.mdb")));
+
+			// the data file lost after the start: New tells that no patient was made
+			frmMainFrame frm = Lat.Start();
+			GLOBAL.dataconn.Close();
+			Assert.Equal(1, Lat.WithDialogs(() => Lat.Call(typeof(frmMainFrame), frm, "CmdNew")));
 		}
 	}
 }

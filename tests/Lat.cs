@@ -77,18 +77,22 @@ namespace lat.Tests
 			return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
 		}
 
-		/// <summary>Runs action; each message box that it shows is closed, each dialog of LAT's handed once to onDialog.</summary>
-		public static void WithDialogs(Action action, Action<Form> onDialog = null)
+		/// <summary>Runs action; each message box that it shows is closed and counted, each dialog of LAT's handed once to onDialog.</summary>
+		public static int WithDialogs(Action action, Action<Form> onDialog = null)
 		{
 			ArrayList handled = new ArrayList();
+			int messages = 0;
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
 			{
 				foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 				{
-					if (f.GetType().Name == "MessageBoxForm")
+					if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+					{
 						f.Close();
+						messages++;
+					}
 					else if (f.Modal && f.GetType().Assembly == typeof(LATMain).Assembly && !handled.Contains(f))
 					{
 						handled.Add(f);
@@ -105,6 +109,7 @@ namespace lat.Tests
 			{
 				timer.Stop();
 			}
+			return messages;
 		}
 
 		/// <summary>A stored patient with the given answers, as the toolbar's New and Save store it.</summary>

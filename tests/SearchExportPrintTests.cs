@@ -89,20 +89,25 @@ namespace lat.Tests
 		}
 
 		/// <summary>Pages of frmPrint's printout, as its Preview button shows them.</summary>
-		private static int PrintPages(bool filled, bool guidelines)
+		private static int PrintPages(bool filled, bool guidelines, string pages = "04")
 		{
 			frmPrint dlg = new frmPrint();
 			dlg.SetDrinkingType("II");
 			Lat.Call(typeof(frmPrint), dlg, "btnNone_Click", null, EventArgs.Empty);
-			Lat.Get<CheckBox>(dlg, "chk0").Checked = true;
-			Lat.Get<CheckBox>(dlg, "chk4").Checked = true;
+			foreach (char page in pages)
+				Lat.Get<CheckBox>(dlg, "chk" + page).Checked = true;
 			Lat.Get<CheckBox>(dlg, "chk7").Checked = guidelines;
 			Lat.Get<RadioButton>(dlg, filled ? "optFilled" : "optEmpty").Checked = true;
 
 			// the document as btnOK_Click builds it, printed into a preview
 			PrintDocument doc = new PrintDocument();
 			doc.BeginPrint += (s, e) => Lat.Call(typeof(frmPrint), dlg, "OnBeginPrint", s, e);
-			doc.PrintPage += (s, e) => Lat.Call(typeof(frmPrint), dlg, "OnPrintPage", s, e);
+			int printed = 0;
+			doc.PrintPage += (s, e) =>
+			{
+				Assert.True(++printed < 30, "the printout does not end");
+				Lat.Call(typeof(frmPrint), dlg, "OnPrintPage", s, e);
+			};
 			doc.EndPrint += (s, e) => Lat.Call(typeof(frmPrint), dlg, "OnEndPrint", s, e);
 			PreviewPrintController preview = new PreviewPrintController();
 			doc.PrintController = preview;
@@ -121,6 +126,12 @@ namespace lat.Tests
 			Assert.True(filled >= 2);
 			Assert.Equal(filled + 1, PrintPages(true, true));
 			Assert.Equal(filled, PrintPages(false, true));
+
+			// no page chosen: a page with the header alone
+			Assert.Equal(1, PrintPages(false, true, ""));
+			// a note taller than a page is printed on a page of its own
+			DB.SetFieldValue("ADDITIONAL_INFO", string.Join("\r\n", Enumerable.Range(1, 100)));
+			Assert.Equal(1, PrintPages(true, false, "6"));
 		}
 	}
 }

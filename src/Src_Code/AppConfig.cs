@@ -62,32 +62,31 @@ namespace lat
 
 		public static bool ExportDataTableToCSV (DataTable dt, string Filename, bool CreateHeader)
 		{
-			StreamWriter sw = new StreamWriter (Filename, false);
-
-			if (CreateHeader == true)
+			using (StreamWriter sw = new StreamWriter (Filename, false))
 			{
-				string [] sHeaderFields	= new string[dt.Columns.Count];
-				for (int i = 0; i < dt.Columns.Count; i++)
+				if (CreateHeader == true)
 				{
-					sHeaderFields[i] = dt.Columns[i].ColumnName;
-					sHeaderFields[i] = AppConfig.GetWriteableValue (sHeaderFields[i]);
+					string [] sHeaderFields	= new string[dt.Columns.Count];
+					for (int i = 0; i < dt.Columns.Count; i++)
+					{
+						sHeaderFields[i] = dt.Columns[i].ColumnName;
+						sHeaderFields[i] = AppConfig.GetWriteableValue (sHeaderFields[i]);
+					}
+					sw.WriteLine (string.Join (";", sHeaderFields));
 				}
-				sw.WriteLine (string.Join (";", sHeaderFields));
-			}
 
-			for (int j = 0; j < dt.Rows.Count; j++)
-			{
-				string [] sDataFields	= new string[dt.Columns.Count];
+				for (int j = 0; j < dt.Rows.Count; j++)
+				{
+					string [] sDataFields	= new string[dt.Columns.Count];
 				
-				for (int i = 0; i < dt.Columns.Count; i++)
-				{
-					object o		= dt.Rows[j][i];
-					sDataFields[i]	= AppConfig.GetWriteableValue (o);
+					for (int i = 0; i < dt.Columns.Count; i++)
+					{
+						object o		= dt.Rows[j][i];
+						sDataFields[i]	= AppConfig.GetWriteableValue (o);
+					}
+					sw.WriteLine (string.Join (";", sDataFields));
 				}
-				sw.WriteLine (string.Join (";", sDataFields));
 			}
-
-			sw.Close ();
 			return true;
 		}
 
@@ -95,10 +94,10 @@ namespace lat
 		{
 			if (o == null || o == Convert.DBNull)
 				return "";
-			else if (o.ToString().IndexOf (";") == -1)
+			else if (o.ToString().IndexOfAny (new char[] {';', '"', '\r', '\n'}) == -1)
 				return o.ToString ();
 			else
-				return "\"" + o.ToString () + "\"";
+				return "\"" + o.ToString ().Replace ("\"", "\"\"") + "\"";
 		}
 
 		public static string GetConfigValue (string stringkey, string defaultvalue)
@@ -176,6 +175,7 @@ namespace lat
 			catch (System.Exception E)
 			{
 				MsgBox("Cannot write to configuration File " + strUserSettingsDir + ".\n" + E.Message);
+				return false;
 			}
 			return true;
 		}

@@ -60,7 +60,7 @@ namespace lat
 			}
 			catch (Exception)
 			{
-				MessageBox.Show("Writing of LAT configuration failed. You have no access to the configuration files. \\n\\nFor proper setup of LAT, please start the program once with administrator's access rights, and set the licence key and other settings. Afterwards, you can use LAT again with restricted rights. You will then be able to work normally, except that you won't be able to change any settings.", "LAT 3", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show("Writing of LAT configuration failed. You have no access to the configuration files. \n\nFor proper setup of LAT, please start the program once with administrator's access rights, and set the licence key and other settings. Afterwards, you can use LAT again with restricted rights. You will then be able to work normally, except that you won't be able to change any settings.", "LAT 3", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 		}
 		public static string	CreateLicenceKey(string strInput)

@@ -130,8 +130,8 @@ namespace lat
 				// Wenn ConfigFile nicht da ist und alte Hive existiert -> konvertiere die Registry-Hive
 				if (File.Exists (strConfigFile) == false) // Nicht da
 				{
-					RegistryKey ThisMachineMainKey	= Registry.LocalMachine.OpenSubKey("Software", false);
-					RegistryKey SubKEy				= ThisMachineMainKey.OpenSubKey("LAT3", false);
+					using (RegistryKey ThisMachineMainKey	= Registry.LocalMachine.OpenSubKey("Software", false))
+					using (RegistryKey SubKEy				= ThisMachineMainKey.OpenSubKey("LAT3", false))
 					if (SubKEy != null)	// Hive existiert -> konviertierung
 					{
 						MessageBox.Show("LAT has been updated to a new version. Configuration has been converted from the previous version.", "LAT");

@@ -311,7 +311,7 @@ namespace lat
 						RectangleF rectChanges = new RectangleF(123 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeChanges.Height);
 						e.Graphics.DrawString(val, font, SolidBrush001, rectChanges, strFormat001);
 					}
-					y += System.Math.Max(sizeMethod2.Height, System.Math.Max(sizeValBefore.Height, System.Math.Max(sizeUnitBefore.Height, System.Math.Max(sizeValAfter.Height, System.Math.Max(sizeUnitAfter.Height, sizeUnitAfter.Height)))));
+					y += System.Math.Max(sizeMethod2.Height, System.Math.Max(sizeValBefore.Height, System.Math.Max(sizeUnitBefore.Height, System.Math.Max(sizeValAfter.Height, System.Math.Max(sizeUnitAfter.Height, sizeChanges.Height)))));
 
 					//
 					// Linien
@@ -612,7 +612,7 @@ namespace lat
 			                            HEADER_RIGHT, HEADER_TOP + HEADER_HEIGHT);
 
 			// Alle Seiten gedruckt -> Therapievorschlag ausgeben
-			if (m_nPageIndex >= dvPages.Count && optFilled.Checked)
+			if (m_nPageIndex >= dvPages.Count && optFilled.Checked && chk7.Checked)
 			{
 				m_nFirstCharOnPage = GLOBAL.m_therapy.FormatRange(false, e, m_nFirstCharOnPage, GLOBAL.m_therapy.TextLength);
 				if (m_nFirstCharOnPage < GLOBAL.m_therapy.TextLength)
@@ -620,6 +620,9 @@ namespace lat
 				else
 					e.HasMorePages = false;
 			}
+			// keine Seite gewählt -> nur Kopfzeile
+			else if (m_nPageIndex >= dvPages.Count)
+				e.HasMorePages = false;
 			else
 			{
 
@@ -693,6 +696,7 @@ namespace lat
 
 				// Schleife über alle Felder
 				bool bFinished = false;
+				float yTop = yStart;	// das erste Feld einer Seite wird gedruckt, auch wenn es höher als die Seite ist
 				while (m_nFieldIndex < dvFields.Count && !bFinished)
 				{
 					// Datenzeile einmal testweise drucken um Höhe auslesen zu können
@@ -700,7 +704,7 @@ namespace lat
 					if (row["PrintInfo"].ToString() == "STANDARD" || row["PrintInfo"].ToString () == "BASELAB")
 					{
 						float yAdvance = PrintField(e, row, yStart, true);
-						if (yStart + yAdvance < DATA_BOTTOM)
+						if (yStart + yAdvance < DATA_BOTTOM || yStart == yTop)
 						{
 							yStart += PrintField(e, row, yStart, false);
 							m_nFieldIndex += 1;
@@ -762,6 +766,8 @@ namespace lat
 			frmPrintPreview dlgVorschau = new frmPrintPreview();
 			dlgVorschau.SetDocument(doc);			
 			dlgVorschau.ShowDialog(this);
+			dlgVorschau.Dispose();
+			doc.Dispose();
          Close ();
 		}
 

@@ -92,7 +92,7 @@ namespace lat
                         if (txt.Text != data.ToString())
                             txt.Text = data.ToString();
                     }
-                    if (ctrl.GetType().Name == "RichTextBox")
+                    if (ctrl.GetType().Name == "LATRichTextBox")
                     {
                         LATRichTextBox txt = (LATRichTextBox)ctrl;
                         if (txt.Text != data.ToString())
@@ -142,7 +142,7 @@ namespace lat
             object ctrl = GetControlByField(FieldName);
             if (ctrl.GetType().Name == "TextBox")
                 return ((TextBox)ctrl).Text;
-            if (ctrl.GetType().Name == "RichTextBox")
+            if (ctrl.GetType().Name == "LATRichTextBox")
                 return ((LATRichTextBox)ctrl).Text; 
             if (ctrl.GetType().Name == "CheckBox")
                 return bool.Parse(((CheckBox)ctrl).Checked.ToString());
@@ -180,7 +180,7 @@ namespace lat
                         TextBox txt = (TextBox)ctrl;
                         txt.Text = t.Rows[0][fieldname].ToString();
                     }
-                    if (ctrl.GetType().Name == "RichTextBox")
+                    if (ctrl.GetType().Name == "LATRichTextBox")
                     {
                         LATRichTextBox txt = (LATRichTextBox)ctrl;
                         if (txt.Name != "TREATMENT")
@@ -197,12 +197,12 @@ namespace lat
                     if (ctrl.GetType().Name == "C1Combo")
                     {
                         C1Combo drp = (C1Combo)ctrl;
-                        drp.Text = DB.MapAnswerIDToAnswerCaption(fieldname, t.Rows[0][((C1Combo)ctrl).Name].ToString());
+                        drp.Text = DB.MapAnswerIDToAnswerCaption(((C1Combo)ctrl).Name, t.Rows[0][fieldname].ToString());
                     }
                     if (ctrl.GetType().Name == "C1DateEdit")
                     {
                         C1DateEdit date = (C1DateEdit)ctrl;
-                        if (t.Rows[0][((C1DateEdit)ctrl).Name].ToString() != "")
+                        if (t.Rows[0][fieldname].ToString() != "")
                             date.Value = DateTime.Parse(t.Rows[0][fieldname].ToString());
                         else
                             date.Value = null;
@@ -295,7 +295,7 @@ namespace lat
                             }
                         }
                     }
-                    if (ctrl.GetType().Name == "RichTextBox")
+                    if (ctrl.GetType().Name == "LATRichTextBox")
                     {
                         LATRichTextBox txt = (LATRichTextBox)ctrl;
                         sqlBuf += acc.VarToSQL(txt.Text);

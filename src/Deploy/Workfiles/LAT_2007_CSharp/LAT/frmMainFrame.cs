@@ -716,7 +716,7 @@ namespace lat
             DB.NewStudy();
             RecalcAll();
             SetDirtyFlag(true);
-            }catch(System.Exception){}
+            }catch(System.Exception E){AppConfig.MsgBox(E.Message);}
         }
         #endregion
 
@@ -731,7 +731,7 @@ namespace lat
                 DB.MoveFirst();
                 RecalcAll();
                 SetDirtyFlag(false);
-            }catch(System.Exception){}
+            }catch(System.Exception E){AppConfig.MsgBox(E.Message);}
         }
         #endregion
 
@@ -752,6 +752,7 @@ namespace lat
                 frmPrint myForm=new frmPrint();
                 myForm.SetDrinkingType(m_strDrinkingType);
                 myForm.ShowDialog(this);
+                myForm.Dispose();
             }
         }
         #endregion
@@ -770,6 +771,7 @@ namespace lat
                 RecalcAll();
                 SetDirtyFlag(false);
             }
+            myForm.Dispose();
         }
         #endregion
 
@@ -788,6 +790,7 @@ namespace lat
                         {
                             frmExport myForm=new frmExport();
                             myForm.ShowDialog(this);
+                            myForm.Dispose();
                         }
         }
         #endregion
@@ -803,7 +806,7 @@ namespace lat
                 DB.MovePrevious();
                 RecalcAll();
                 SetDirtyFlag(false);
-            }catch(System.Exception){}
+            }catch(System.Exception E){AppConfig.MsgBox(E.Message);}
         }
         #endregion
 
@@ -818,7 +821,7 @@ namespace lat
                 DB.MoveNext();
                 RecalcAll();
                 SetDirtyFlag(false);
-            }catch(System.Exception){}
+            }catch(System.Exception E){AppConfig.MsgBox(E.Message);}
         }
         #endregion
 
@@ -833,7 +836,7 @@ namespace lat
                 DB.MoveLast();
                 RecalcAll();
                 SetDirtyFlag(false);
-            }catch(System.Exception){}
+            }catch(System.Exception E){AppConfig.MsgBox(E.Message);}
 
         }
         #endregion
@@ -846,6 +849,7 @@ namespace lat
         {
             frmSettings myForm=new frmSettings();
             myForm.ShowDialog(this);            
+            myForm.Dispose();
         }
         #endregion
 
