@@ -131,17 +131,17 @@ namespace lat
 				if (File.Exists (strConfigFile) == false) // Nicht da
 				{
 					using (RegistryKey ThisMachineMainKey	= Registry.LocalMachine.OpenSubKey("Software", false))
-					using (RegistryKey SubKEy				= ThisMachineMainKey.OpenSubKey("LAT3", false))
-					if (SubKEy != null)	// Hive existiert -> konviertierung
+					using (RegistryKey SubKey				= ThisMachineMainKey.OpenSubKey("LAT3", false))
+					if (SubKey != null)	// Hive existiert -> konviertierung
 					{
 						MessageBox.Show("LAT has been updated to a new version. Configuration has been converted from the previous version.", "LAT");
-						string res					= Convert.ToString (SubKEy.GetValue ("DataFile"));
+						string res					= Convert.ToString (SubKey.GetValue ("DataFile"));
 						AppConfig.SetConfigValue("DataFile", res);
-						res							= Convert.ToString (SubKEy.GetValue ("Language"));
+						res							= Convert.ToString (SubKey.GetValue ("Language"));
 						AppConfig.SetConfigValue("Language", res);
-						res							= Convert.ToString (SubKEy.GetValue ("Location"));
+						res							= Convert.ToString (SubKey.GetValue ("Location"));
 						AppConfig.SetConfigValue("Location", res);
-						res							= Convert.ToString (SubKEy.GetValue ("SubLocation"));
+						res							= Convert.ToString (SubKey.GetValue ("SubLocation"));
 						AppConfig.SetConfigValue("SubLocation", res);
 					}
 				}

@@ -133,28 +133,28 @@ namespace lat
             }
 
             // Kriterium
-            String jaundiceTreated = DB.GetFieldString("JAUNDICE").ToString();
-            String ascitesTreated = DB.GetFieldString("ASCITES").ToString();
-            String spiderTreated = DB.GetFieldString("SPIDER_HEMANGIOMATA").ToString();
-            String steatosisTreated = DB.GetFieldString("STEATOSIS").ToString();
-            String hepatomegalyTreated = DB.GetFieldString("HEPATOMEGALY").ToString();
-            String splenomegalyTreated = DB.GetFieldString("SPLENOMEGALY").ToString();
-            String hbagTreated = DB.GetFieldString("HBS_AG").ToString();
-            String hcvTreated = DB.GetFieldString("HCV_ANTIBODY").ToString();
+            String jaundice = DB.GetFieldString("JAUNDICE").ToString();
+            String ascites = DB.GetFieldString("ASCITES").ToString();
+            String spiderHemangiomata = DB.GetFieldString("SPIDER_HEMANGIOMATA").ToString();
+            String steatosis = DB.GetFieldString("STEATOSIS").ToString();
+            String hepatomegaly = DB.GetFieldString("HEPATOMEGALY").ToString();
+            String splenomegaly = DB.GetFieldString("SPLENOMEGALY").ToString();
+            String hbsAg = DB.GetFieldString("HBS_AG").ToString();
+            String hcvAntibody = DB.GetFieldString("HCV_ANTIBODY").ToString();
 
-            if (jaundiceTreated == "" || ascitesTreated == "" ||
-                spiderTreated == "" || steatosisTreated == "" ||
-                hepatomegalyTreated == "" || splenomegalyTreated == "" ||
+            if (jaundice == "" || ascites == "" ||
+                spiderHemangiomata == "" || steatosis == "" ||
+                hepatomegaly == "" || splenomegaly == "" ||
                 DATA_INCOMPLETE ||
-                hbagTreated == "" ||
-                hcvTreated == ""
+                hbsAg == "" ||
+                hcvAntibody == ""
                 )
             {
                 SetLabelText("LBLRESULTLIVER", "LIVINCOMPLETE");
             }
             else
             {
-                if (jaundiceTreated == "YES" || ascitesTreated == "YES" || spiderTreated == "YES")
+                if (jaundice == "YES" || ascites == "YES" || spiderHemangiomata == "YES")
                 {
                     PRIO_FRAGEN = true;
                 }
@@ -165,28 +165,28 @@ namespace lat
                     }
                     else
                     {
-                        if (steatosisTreated == "YES" || hepatomegalyTreated == "YES" || splenomegalyTreated == "YES")
+                        if (steatosis == "YES" || hepatomegaly == "YES" || splenomegaly == "YES")
                         {
                             LE = true;
                         }
                     }
                 }
 
-                if (hbagTreated == "YES" && hcvTreated == "YES")
+                if (hbsAg == "YES" && hcvAntibody == "YES")
                 {
                     if (PRIO_FRAGEN || LE_ZWEIFELHAFT)
                         SetLabelText("LBLRESULTLIVER", "LIVLZ_HBHC");
                     else
                         SetLabelText("LBLRESULTLIVER", "LIVLE_HBHC");
                 }
-                else if (hbagTreated == "YES")
+                else if (hbsAg == "YES")
                 {
                     if (PRIO_FRAGEN || LE_ZWEIFELHAFT)
                         SetLabelText("LBLRESULTLIVER", "LIVLZ_HB");
                     else
                         SetLabelText("LBLRESULTLIVER", "LIVLE_HB");
                 }
-                else if (hcvTreated == "YES")
+                else if (hcvAntibody == "YES")
                 {
                     if (PRIO_FRAGEN || LE_ZWEIFELHAFT)
                         SetLabelText("LBLRESULTLIVER", "LIVLZ_HC");
@@ -194,7 +194,7 @@ namespace lat
                         SetLabelText("LBLRESULTLIVER", "LIVLE_HC");
                 }
 
-                if (hbagTreated == "NO" && hcvTreated == "NO")
+                if (hbsAg == "NO" && hcvAntibody == "NO")
                 {
                     if (PRIO_FRAGEN || LE_ZWEIFELHAFT)
                         SetLabelText("LBLRESULTLIVER", "LIVLZ_ALK");
@@ -240,14 +240,14 @@ namespace lat
 
         public static void HandleLabControl(string labname, string strLiver)
         {
-            int drag;
+            int state;
             double val0 = GetLabValue(labname + "_0" + strLiver);
             double val3;
             string ampel0 = labname + "_0_AMPEL"+strLiver;
             if (!Double.IsNaN(val0))
             {
-                drag = CheckCutoff(labname, val0);
-                switch (drag)
+                state = CheckCutoff(labname, val0);
+                switch (state)
                 {
                     case -1:
                         GetLabelByName(ampel0).BackColor = System.Drawing.Color.Gray;
@@ -269,13 +269,13 @@ namespace lat
             
             if (!Double.IsNaN(val3))
             {
-                drag = CheckCutoff(labname, val3);               
+                state = CheckCutoff(labname, val3);               
     
-                if (drag == 1)
+                if (state == 1)
                     GetLabelByName(ampel3).BackColor = System.Drawing.Color.Green;
-                if (drag == 0)
+                if (state == 0)
                     GetLabelByName(ampel3).BackColor = System.Drawing.Color.Red;
-                if (drag == -1)
+                if (state == -1)
                     GetLabelByName(ampel3).BackColor = System.Drawing.Color.Gray;
             }
             else
@@ -285,13 +285,13 @@ namespace lat
 
             if (!Double.IsNaN(val0) && !Double.IsNaN(val3))
             {
-                String drag2 = "";
+                String strChange = "";
                 double per = (val3 / val0 - 1) * 100;
                 if (per > 0)
-                    drag2 = "+";
-                drag2 += per.ToString("0");
-                drag2 += "%";
-                DB.GetLabel(labname + "_CH" + strLiver).Text = drag2;
+                    strChange = "+";
+                strChange += per.ToString("0");
+                strChange += "%";
+                DB.GetLabel(labname + "_CH" + strLiver).Text = strChange;
             }
             else
             {

@@ -218,31 +218,30 @@ namespace lat
         {
             int i;
             string sqlBuf;
-            OleDbCommand cmdInsert;
+            OleDbCommand cmdUpdate;
             object ctrl;
             string fieldname;
-            int intLoop;
             int intLowerBound;
             int intUpperBound;
-            bool fShowProgress=false;
+            bool fLastBatch=false;
 
-            intLowerBound = -1;
+            intUpperBound = -1;
             do
             {
                 // each Access' SQL statement cannot set more than 20 fields!
                 // therefore we now set 20 fields per SQL statement
-                intLoop = intLowerBound + 1;
-                intLowerBound = intLowerBound + 20;
-                if (GLOBAL.DBFieldToFieldMap.Count - 1 <= intLowerBound)
+                intLowerBound = intUpperBound + 1;
+                intUpperBound = intUpperBound + 20;
+                if (GLOBAL.DBFieldToFieldMap.Count - 1 <= intUpperBound)
                 {
-                    intLowerBound = GLOBAL.DBFieldToFieldMap.Count - 1;
-                    fShowProgress = true;
+                    intUpperBound = GLOBAL.DBFieldToFieldMap.Count - 1;
+                    fLastBatch = true;
                 }
 
                 //Loop through KeyValue Pairs and build the Field Update String
                 sqlBuf = "UPDATE T_PatData SET ";
                 bool fFirst=true;
-                for (i = intLoop; i <= intLowerBound; i++)
+                for (i = intLowerBound; i <= intUpperBound; i++)
                 {
                     fieldname = GLOBAL.DBFieldToFieldMap.GetKey(i);
                     ctrl = GetControlByField(GLOBAL.DBFieldToFieldMap.GetValues(i)[0]);
@@ -330,11 +329,11 @@ namespace lat
                 }
                 sqlBuf += string.Format(" WHERE PatientNr = {0}", (object)id.ToString());
                 
-                cmdInsert = GLOBAL.dataconn.CreateCommand();
-                cmdInsert.CommandText = sqlBuf;
-                cmdInsert.ExecuteNonQuery();
+                cmdUpdate = GLOBAL.dataconn.CreateCommand();
+                cmdUpdate.CommandText = sqlBuf;
+                cmdUpdate.ExecuteNonQuery();
 
-            } while (!fShowProgress);
+            } while (!fLastBatch);
         }
 
         public static void FillAnswersMap()

@@ -192,12 +192,12 @@ namespace lat
                     DateTime dtExam=(DateTime) exam_stamp;
                     DateTime dtBirth=(DateTime) birthdate;
 
-                    int number = dtExam.Year - dtBirth.Year;
+                    int age = dtExam.Year - dtBirth.Year;
                     // Decrease by 1 if bDay.Month & bDay.Day > now.Month & now.Day
                     // or bDay.Month == now.Month & bDay.Day > now.Day
                     if (dtExam.Month < dtBirth.Month || (dtExam.Month == dtBirth.Month && dtExam.Day < dtBirth.Day))
-                        number--;
-                    DB.SetFieldValue("AGE", number); 
+                        age--;
+                    DB.SetFieldValue("AGE", age); 
                 }
 
             if (DB.GetFieldString("OUTPATIENT")=="YES")

@@ -152,7 +152,7 @@ namespace lat
 			else
             font = new System.Drawing.Font("Tahoma", 10, FontStyle.Regular);
 			
-         SolidBrush SolidBrush001 = new System.Drawing.SolidBrush(Color.FromArgb(0, 0, 0));
+         SolidBrush brush = new System.Drawing.SolidBrush(Color.FromArgb(0, 0, 0));
 			RectangleF rectCaption = new RectangleF();
 
 			RectangleF rect = new RectangleF();
@@ -168,14 +168,14 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						RectangleF rectMethod = new RectangleF(LAB_LEFT + 45, yStart + y, 39, sizeMethod.Height);
-						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, SolidBrush001, rectMethod);
+						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectMethod);
 					}
 
 					SizeF sizeComment = e.Graphics.MeasureString(GetFieldCaption(LabID + "_3"), font, 39);
 					if (!bMeasureOnly)
 					{
 						RectangleF rectComment = new RectangleF(LAB_LEFT + 45 + 39, yStart + y, 39, sizeComment.Height);
-						e.Graphics.DrawString(GetFieldCaption(LabID + "_3"), font, SolidBrush001, rectComment);
+						e.Graphics.DrawString(GetFieldCaption(LabID + "_3"), font, brush, rectComment);
 					}
 
 
@@ -183,17 +183,17 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						RectangleF rectChanges = new RectangleF(LAB_LEFT + 45 + 2 * 39, yStart + y, 39, sizeChanges.Height);
-						e.Graphics.DrawString(GetFieldCaption(LabID + "_ch"), font, SolidBrush001, rectChanges);
+						e.Graphics.DrawString(GetFieldCaption(LabID + "_ch"), font, brush, rectChanges);
 					}
 
 					y += System.Math.Max(sizeChanges.Height, System.Math.Max(sizeMethod.Height, sizeComment.Height));
 
-					Pen Pen001 = new Pen(Color.Black, LABLINE_THICKNESS);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 45, yStart, LAB_LEFT + 45, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 45 + 39, yStart, LAB_LEFT + 45 + 39, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 45 + 2 * 39, yStart, LAB_LEFT + 45 + 2 * 39, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 145, yStart, LAB_LEFT + 145, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 45, yStart, LAB_LEFT + 145, yStart);
+					Pen pen = new Pen(Color.Black, LABLINE_THICKNESS);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 45, yStart, LAB_LEFT + 45, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 45 + 39, yStart, LAB_LEFT + 45 + 39, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 45 + 2 * 39, yStart, LAB_LEFT + 45 + 2 * 39, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 145, yStart, LAB_LEFT + 145, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 45, yStart, LAB_LEFT + 145, yStart);
                return(y);
 				}
 
@@ -202,38 +202,38 @@ namespace lat
 					y = LAB_GAP;
 					//
 					// Methode
-					StringFormat strFormat001 = new StringFormat();
-					strFormat001.Alignment = StringAlignment.Far;
-					SizeF sizeMethod2 = e.Graphics.MeasureString(row["FieldCaption"].ToString(), font, LABCAP_WIDTH, strFormat001);
+					StringFormat strFormatRight = new StringFormat();
+					strFormatRight.Alignment = StringAlignment.Far;
+					SizeF sizeMethod2 = e.Graphics.MeasureString(row["FieldCaption"].ToString(), font, LABCAP_WIDTH, strFormatRight);
 
 					if (!bMeasureOnly)
 					{
 						RectangleF rectMethod2 = new RectangleF(LAB_LEFT, yStart + y, LABCAP_WIDTH, sizeMethod2.Height);
-						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, SolidBrush001, rectMethod2);
+						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectMethod2);
 					}
 
 					//
 					// Wert vorher
 					string val;
-					double num1 = 0;
+					double numBefore = 0;
 					if (optFilled.Checked)
 					{
-						num1 = TYPOLOGY.GetLabValue(LabID + "_0");
-						if (Double.IsNaN(num1))
+						numBefore = TYPOLOGY.GetLabValue(LabID + "_0");
+						if (Double.IsNaN(numBefore))
 							val = "";
 						else
-							val = num1.ToString("0.00");
+							val = numBefore.ToString("0.00");
 					}
 					else
 					{
 						val = "";
 					}
 						
-					SizeF sizeValBefore = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormat001);
+					SizeF sizeValBefore = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormatRight);
 					if (!bMeasureOnly)
 					{
 						RectangleF rectValBefore = new RectangleF(45 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeValBefore.Height);
-						e.Graphics.DrawString(val, font, SolidBrush001, rectValBefore, strFormat001);
+						e.Graphics.DrawString(val, font, brush, rectValBefore, strFormatRight);
 					}
 
 
@@ -244,31 +244,31 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						RectangleF rectUnitBefore = new RectangleF(67 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeUnitBefore.Height);
-						e.Graphics.DrawString(val, font, SolidBrush001, rectUnitBefore);
+						e.Graphics.DrawString(val, font, brush, rectUnitBefore);
 					}
 
 
 					//
 					// Wert nachher
-					double num2 = 0;
+					double numAfter = 0;
 					if (optFilled.Checked)
 					{
-						num2 = TYPOLOGY.GetLabValue(LabID + "_3");
-						if (System.Double.IsNaN(num2))
+						numAfter = TYPOLOGY.GetLabValue(LabID + "_3");
+						if (System.Double.IsNaN(numAfter))
 							val = "";
 						else
-							val = num2.ToString("0.00");
+							val = numAfter.ToString("0.00");
 					}
 					else
 					{
 						val = "";
 					}
 						
-					SizeF sizeValAfter = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormat001);
+					SizeF sizeValAfter = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormatRight);
 					if (!bMeasureOnly)
 					{
 						RectangleF rectValAfter = new RectangleF(84 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeValAfter.Height);
-						e.Graphics.DrawString(val, font, SolidBrush001, rectValAfter, strFormat001);
+						e.Graphics.DrawString(val, font, brush, rectValAfter, strFormatRight);
 					}
 
 
@@ -279,17 +279,17 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						RectangleF rectUnitAfter = new RectangleF(106 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeUnitAfter.Height);
-						e.Graphics.DrawString(val, font, SolidBrush001, rectUnitAfter);
+						e.Graphics.DrawString(val, font, brush, rectUnitAfter);
 					}
 
 					//
 					// Änderung
 					if (optFilled.Checked == true)
 					{
-						if (!Double.IsNaN(num1) && !Double.IsNaN(num2))
+						if (!Double.IsNaN(numBefore) && !Double.IsNaN(numAfter))
 						{
 							val = "";
-							double result = (num2 / num1 - 1) * 100;
+							double result = (numAfter / numBefore - 1) * 100;
 							if (result > 0)
 								val = "+";
 							val += result.ToString("0");
@@ -305,26 +305,26 @@ namespace lat
 						val = "";
 					}
 
-					SizeF sizeChanges = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormat001);
+					SizeF sizeChanges = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormatRight);
 					if (!bMeasureOnly)
 					{
 						RectangleF rectChanges = new RectangleF(123 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeChanges.Height);
-						e.Graphics.DrawString(val, font, SolidBrush001, rectChanges, strFormat001);
+						e.Graphics.DrawString(val, font, brush, rectChanges, strFormatRight);
 					}
 					y += System.Math.Max(sizeMethod2.Height, System.Math.Max(sizeValBefore.Height, System.Math.Max(sizeUnitBefore.Height, System.Math.Max(sizeValAfter.Height, System.Math.Max(sizeUnitAfter.Height, sizeChanges.Height)))));
 
 					//
 					// Linien
-					Pen Pen001 = new Pen(Color.Black, LABLINE_THICKNESS);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT, yStart, LAB_LEFT, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + LABCAP_WIDTH, yStart, LAB_LEFT + LABCAP_WIDTH, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 67, yStart, LAB_LEFT + 67, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 84, yStart, LAB_LEFT + 84, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 106, yStart, LAB_LEFT + 106, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 123, yStart, LAB_LEFT + 123, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT + 145, yStart, LAB_LEFT + 145, yStart + y);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT, yStart, LAB_LEFT + 145, yStart);
-					e.Graphics.DrawLine(Pen001, LAB_LEFT, yStart + y, LAB_LEFT + 145, yStart + y);
+					Pen pen = new Pen(Color.Black, LABLINE_THICKNESS);
+					e.Graphics.DrawLine(pen, LAB_LEFT, yStart, LAB_LEFT, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + LABCAP_WIDTH, yStart, LAB_LEFT + LABCAP_WIDTH, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 67, yStart, LAB_LEFT + 67, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 84, yStart, LAB_LEFT + 84, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 106, yStart, LAB_LEFT + 106, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 123, yStart, LAB_LEFT + 123, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + 145, yStart, LAB_LEFT + 145, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT, yStart, LAB_LEFT + 145, yStart);
+					e.Graphics.DrawLine(pen, LAB_LEFT, yStart + y, LAB_LEFT + 145, yStart + y);
 					return (y);
 				}
 			}
@@ -345,7 +345,7 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						rectCaption = new RectangleF(DROPCAPTION_LEFT, yStart + y, DROPCAPTION_WIDTH, sizeCaption.Height);
-						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, SolidBrush001, rectCaption);
+						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectCaption);
 					}
 					y += sizeCaption.Height;
 
@@ -373,14 +373,14 @@ namespace lat
 						if (!bMeasureOnly)
 						{
 							rect = new RectangleF(ANSWER_TICKLEFT, yStart + yAnswerStart + ANSWER_TICKGAP, 5, sizeCaption.Height);
-							e.Graphics.DrawString(strTicked, fontTick, SolidBrush001, rect);
+							e.Graphics.DrawString(strTicked, fontTick, brush, rect);
 						}
 
 						sizeCaption = e.Graphics.MeasureString(strAnswerCaption, fontAnswer, ANSWER_WIDTH);
 						if (!bMeasureOnly)
 						{
 							rect = new RectangleF(ANSWER_LEFT, yStart + yAnswerStart, ANSWER_WIDTH, sizeCaption.Height);
-							e.Graphics.DrawString(strAnswerCaption, fontAnswer, SolidBrush001, rect);
+							e.Graphics.DrawString(strAnswerCaption, fontAnswer, brush, rect);
 						}
 
 						yAnswerStart += sizeCaption.Height;
@@ -401,7 +401,7 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						RectangleF rectCaption2 = new RectangleF(LABEL_LEFT, yStart + y, LABEL_WIDTH, sizeCaption.Height);
-						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, SolidBrush001, rectCaption2);
+						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectCaption2);
 					}
 					y += sizeCaption.Height;
 
@@ -426,14 +426,14 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						rect = new RectangleF(CHECKBOX_TICKLEFT, yStart + y + CHECKBOX_TICKGAP, 5, sizeCaption.Height);
-						e.Graphics.DrawString(strTicked, fontTick, SolidBrush001, rect);
+						e.Graphics.DrawString(strTicked, fontTick, brush, rect);
 					}
 
 					sizeCaption = e.Graphics.MeasureString(strAnswerCaption, fontAnswer, CHECKBOX_WIDTH);
 					if (!bMeasureOnly)
 					{
 						rect = new RectangleF(CHECKBOX_LEFT, yStart + y, CHECKBOX_WIDTH, sizeCaption.Height);
-						e.Graphics.DrawString(strAnswerCaption, fontAnswer, SolidBrush001, rect);
+						e.Graphics.DrawString(strAnswerCaption, fontAnswer, brush, rect);
 					}
 
 					y += sizeCaption.Height;
@@ -460,7 +460,7 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						rectCaption = new RectangleF(TEXTCAPTION_LEFT, yStart + y, TEXTCAPTION_WIDTH, sizeCaption.Height);
-						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, SolidBrush001, rectCaption, stringFormatCenterBottom);
+						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectCaption, stringFormatCenterBottom);
 					}
 					y += sizeCaption.Height;
 
@@ -487,15 +487,15 @@ namespace lat
 						if (!bMeasureOnly)
 						{
 							rect = new RectangleF(TEXTANSWER_LEFT, yStart + yAnswerStart, TEXTANSWER_WIDTH, sizeCaption.Height);
-							e.Graphics.DrawString(strAnswer, font, SolidBrush001, rect, stringFormatCenterBottom);
+							e.Graphics.DrawString(strAnswer, font, brush, rect, stringFormatCenterBottom);
 						}
 						yAnswerStart += sizeCaption.Height;
 					}
 					// nur leeres Datenblatt
 					else
 					{
-						Pen Pen001 = new Pen(Color.Black, TEXTANSWERLINE_THICKNESS);
-						e.Graphics.DrawLine(Pen001, TEXTANSWER_LEFT, yStart + y, TEXTANSWER_LEFT + TEXTANSWERLINE_WIDTH, yStart + y);
+						Pen pen = new Pen(Color.Black, TEXTANSWERLINE_THICKNESS);
+						e.Graphics.DrawLine(pen, TEXTANSWER_LEFT, yStart + y, TEXTANSWER_LEFT + TEXTANSWERLINE_WIDTH, yStart + y);
 						yAnswerStart = y;
 					}
 
@@ -517,7 +517,7 @@ namespace lat
 					if (!bMeasureOnly)
 					{
 						RectangleF rectCaption3 = new RectangleF(MEMO_LEFT, yStart + y, MEMO_WIDTH, sizeCaption.Height);
-						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, SolidBrush001, rectCaption3);
+						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectCaption3);
 					}
 					y += sizeCaption.Height;
 
@@ -530,7 +530,7 @@ namespace lat
 						if (!bMeasureOnly)
 						{
 							RectangleF rect3 = new RectangleF(MEMO_LEFT, yStart + y, MEMO_WIDTH, sizeCaption.Height);
-							e.Graphics.DrawString(strAnswer, font, SolidBrush001, rect3);
+							e.Graphics.DrawString(strAnswer, font, brush, rect3);
 						}
 						y += sizeCaption.Height;
 					}
@@ -538,8 +538,8 @@ namespace lat
 					else
 					{
 						y += MEMO_EMPTY_HEIGHT;
-                  Pen Pen = new Pen( Color.Black, TEXTANSWERLINE_THICKNESS);
-						e.Graphics.DrawLine(Pen, MEMO_LEFT, yStart + y, MEMO_LEFT + MEMO_WIDTH, yStart + y);
+                  Pen pen = new Pen( Color.Black, TEXTANSWERLINE_THICKNESS);
+						e.Graphics.DrawLine(pen, MEMO_LEFT, yStart + y, MEMO_LEFT + MEMO_WIDTH, yStart + y);
 					}
 
 					return(y);
@@ -591,12 +591,12 @@ namespace lat
 			stringFormatLeft.Alignment = StringAlignment.Near;
 
 			// Programmversion (links)
-			Version Version001 = Assembly.GetEntryAssembly().GetName ().Version;
+			Version version = Assembly.GetEntryAssembly().GetName ().Version;
 
 			e.Graphics.DrawString ( "Evtevel Alcoholism Typology "
-				+ Version001.Major.ToString () + "."
-				+ Version001.Minor.ToString () + "."
-				+ Version001.Build.ToString () + "\r\n© Univ. Prof. Dr. Anna K. Evtevel", font8Regular, brushBlack, HEADER_LEFT, HEADER_TOP, stringFormatLeft);
+				+ version.Major.ToString () + "."
+				+ version.Minor.ToString () + "."
+				+ version.Build.ToString () + "\r\n© Univ. Prof. Dr. Anna K. Evtevel", font8Regular, brushBlack, HEADER_LEFT, HEADER_TOP, stringFormatLeft);
 
 			// Einrichtung (zentriert)
 			stringFormatLeft.Alignment = StringAlignment.Center;
@@ -607,8 +607,8 @@ namespace lat
 			e.Graphics.DrawString("Seite " + m_nPageNr.ToString() + "\r\n" + DateTime.Now.ToString("d. MMM yyyy, HH:mm"), font8Regular, brushBlack, HEADER_RIGHT, HEADER_TOP, stringFormatLeft);
 
 			// obere horizontale Linie
-			Pen Pen001 = new Pen(Color.Black, HEADER_LINE_THICKNESS);
-			e.Graphics.DrawLine(Pen001, HEADER_LEFT, HEADER_TOP + HEADER_HEIGHT,
+			Pen pen = new Pen(Color.Black, HEADER_LINE_THICKNESS);
+			e.Graphics.DrawLine(pen, HEADER_LEFT, HEADER_TOP + HEADER_HEIGHT,
 			                            HEADER_RIGHT, HEADER_TOP + HEADER_HEIGHT);
 
 			// Alle Seiten gedruckt -> Therapievorschlag ausgeben
