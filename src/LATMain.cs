@@ -29,7 +29,6 @@ namespace lat
 		public static DataTable		TextResourceToTable		(string filename)
 		{
 			string			FileLine	= "";
-			string			result		= "";
 			DataTable		dt			= new DataTable();
 
 			Assembly	asm				= Assembly.GetExecutingAssembly();
@@ -78,7 +77,6 @@ namespace lat
 				}
 				dt.Rows.Add(dr);
 			}
-			result					= reader.ReadToEnd();
 			reader.Close();
 
 			return dt;
@@ -90,7 +88,7 @@ namespace lat
 
 		private	static	void	InitDBPath()
 		{
-			string strDatabase	= Convert.ToString(AppConfig.GetConfigValue("DataFile", ""));
+			string strDatabase	= AppConfig.GetConfigValue("DataFile", "");
 
 			if (strDatabase == "")
 			{
@@ -185,7 +183,7 @@ namespace lat
 				frmLanguage	langdialog		= new frmLanguage();
 				langdialog.ShowDialog();
 
-				GLOBAL.Language	= Convert.ToString (AppConfig.GetConfigValue ("Language", "EN"));
+				GLOBAL.Language	= AppConfig.GetConfigValue ("Language", "EN");
 				DB.LoadStrings ();
 
 				Trace("Accessing Database");

@@ -13,8 +13,7 @@ namespace lat
             {
                 try
                 {
-                    double ret = Double.Parse(GetTextBoxByName(name).Text);
-                    return ret;
+                    return Double.Parse(GetTextBoxByName(name).Text);
                 }
                 catch
                 {
@@ -133,14 +132,14 @@ namespace lat
             }
 
             // Kriterium
-            String jaundice = DB.GetFieldString("JAUNDICE").ToString();
-            String ascites = DB.GetFieldString("ASCITES").ToString();
-            String spiderHemangiomata = DB.GetFieldString("SPIDER_HEMANGIOMATA").ToString();
-            String steatosis = DB.GetFieldString("STEATOSIS").ToString();
-            String hepatomegaly = DB.GetFieldString("HEPATOMEGALY").ToString();
-            String splenomegaly = DB.GetFieldString("SPLENOMEGALY").ToString();
-            String hbsAg = DB.GetFieldString("HBS_AG").ToString();
-            String hcvAntibody = DB.GetFieldString("HCV_ANTIBODY").ToString();
+            String jaundice = DB.GetFieldString("JAUNDICE");
+            String ascites = DB.GetFieldString("ASCITES");
+            String spiderHemangiomata = DB.GetFieldString("SPIDER_HEMANGIOMATA");
+            String steatosis = DB.GetFieldString("STEATOSIS");
+            String hepatomegaly = DB.GetFieldString("HEPATOMEGALY");
+            String splenomegaly = DB.GetFieldString("SPLENOMEGALY");
+            String hbsAg = DB.GetFieldString("HBS_AG");
+            String hcvAntibody = DB.GetFieldString("HCV_ANTIBODY");
 
             if (jaundice == "" || ascites == "" ||
                 spiderHemangiomata == "" || steatosis == "" ||

@@ -70,9 +70,8 @@ namespace lat
         // returns a Winform Control
         public static Control GetControlByField(string fieldname)
         {
-            string name = fieldname;
-            if (GLOBAL.FieldToControlMap.Contains(name))
-                return (Control)GLOBAL.FieldToControlMap[name];
+            if (GLOBAL.FieldToControlMap.Contains(fieldname))
+                return (Control)GLOBAL.FieldToControlMap[fieldname];
             return null;
         }
 
@@ -145,7 +144,7 @@ namespace lat
             if (ctrl.GetType().Name == "LATRichTextBox")
                 return ((LATRichTextBox)ctrl).Text; 
             if (ctrl.GetType().Name == "CheckBox")
-                return bool.Parse(((CheckBox)ctrl).Checked.ToString());
+                return ((CheckBox)ctrl).Checked;
             if (ctrl.GetType().Name == "C1Combo")
                 return MapAnswerCaptionToAnswerID(FieldName, ((C1Combo)ctrl).Text);
             if (ctrl.GetType().Name == "C1DateEdit")
@@ -166,7 +165,7 @@ namespace lat
             DataTable t = new DataTable();
 
             //Executes the SQL statement, Load a data row of field/value pairs
-            adap = new OleDbDataAdapter(string.Format("SELECT * FROM  T_PatData WHERE PATIENTNR = {0}", (object)id), GLOBAL.dataconn);
+            adap = new OleDbDataAdapter(string.Format("SELECT * FROM  T_PatData WHERE PATIENTNR = {0}", id), GLOBAL.dataconn);
             adap.Fill(t);
 
             for (i = 0; i < GLOBAL.DBFieldToFieldMap.Count; i++)
@@ -197,7 +196,7 @@ namespace lat
                     if (ctrl.GetType().Name == "C1Combo")
                     {
                         C1Combo drp = (C1Combo)ctrl;
-                        drp.Text = DB.MapAnswerIDToAnswerCaption(((C1Combo)ctrl).Name, t.Rows[0][fieldname].ToString());
+                        drp.Text = DB.MapAnswerIDToAnswerCaption(drp.Name, t.Rows[0][fieldname].ToString());
                     }
                     if (ctrl.GetType().Name == "C1DateEdit")
                     {
@@ -310,7 +309,7 @@ namespace lat
                     if (ctrl.GetType().Name == "C1Combo")
                     {
                         C1Combo drp = (C1Combo)ctrl;
-                        sqlBuf += acc.VarToSQL(DB.MapAnswerCaptionToAnswerID(((C1Combo)ctrl).Name, drp.Text));
+                        sqlBuf += acc.VarToSQL(DB.MapAnswerCaptionToAnswerID(drp.Name, drp.Text));
                     }
                     if (ctrl.GetType().Name == "C1DateEdit")
                     {
@@ -327,7 +326,7 @@ namespace lat
                     }
 
                 }
-                sqlBuf += string.Format(" WHERE PatientNr = {0}", (object)id.ToString());
+                sqlBuf += string.Format(" WHERE PatientNr = {0}", id);
                 
                 cmdUpdate = GLOBAL.dataconn.CreateCommand();
                 cmdUpdate.CommandText = sqlBuf;
@@ -379,7 +378,7 @@ namespace lat
         {
             long recordCount;
             OleDbCommand ocmd = GLOBAL.dataconn.CreateCommand();
-            ocmd.CommandText = string.Format("select count(*) from T_PatData");
+            ocmd.CommandText = "select count(*) from T_PatData";
             object count = ocmd.ExecuteScalar();
             if (count.GetType().Name != "DBNull")
             {
@@ -397,7 +396,7 @@ namespace lat
         {
             long nextRecordID;
             OleDbCommand ocmd = GLOBAL.dataconn.CreateCommand();
-            ocmd.CommandText = string.Format("select min(PatientNR) from T_PatData ");
+            ocmd.CommandText = "select min(PatientNR) from T_PatData ";
             object nextId = ocmd.ExecuteScalar();
             if (nextId.GetType().Name != "DBNull")
             {
@@ -410,7 +409,7 @@ namespace lat
         {
             long nextRecordID;
             OleDbCommand ocmd = GLOBAL.dataconn.CreateCommand();
-            ocmd.CommandText = string.Format("select max(PatientNR) from T_PatData ");
+            ocmd.CommandText = "select max(PatientNR) from T_PatData ";
             object nextId = ocmd.ExecuteScalar();
             if (nextId.GetType().Name != "DBNull")
             {
@@ -448,7 +447,7 @@ namespace lat
         {
             long newId;
             OleDbCommand ocmd = GLOBAL.dataconn.CreateCommand();
-            ocmd.CommandText = string.Format("select max(PatientNR) from T_PatData ");
+            ocmd.CommandText = "select max(PatientNR) from T_PatData ";
             object nextId = ocmd.ExecuteScalar();
             if (nextId.GetType().Name == "DBNull")
                 newId = 1;
@@ -463,7 +462,7 @@ namespace lat
         {
             OleDbCommand ocmd = GLOBAL.dataconn.CreateCommand();
             ocmd.CommandText = string.Format("delete from T_PatData where patientnr = {0}", patnr);
-            object nextId = ocmd.ExecuteNonQuery();
+            ocmd.ExecuteNonQuery();
             MoveFirst();
         }
 

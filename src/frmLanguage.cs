@@ -108,7 +108,7 @@ namespace lat
 			{
 				cmbLanguage.AddItem(lang["LANGNATIVENAME"].ToString());
 			}
-			cmbLanguage.Text = frmSettings.Lookup("LANGID", Convert.ToString(AppConfig.GetConfigValue("Language", "EN")), "LANGNATIVENAME");
+			cmbLanguage.Text = frmSettings.Lookup("LANGID", AppConfig.GetConfigValue("Language", "EN"), "LANGNATIVENAME");
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)

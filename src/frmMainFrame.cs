@@ -368,8 +368,6 @@ namespace lat
         /// </summary>
         private void InitToolbar()
         {
-            ResourceManager resources = new System.Resources.ResourceManager(typeof(frmMainFrame));
-
             this.imgListToolbar = new System.Windows.Forms.ImageList();
             this.imgListToolbar.ColorDepth = System.Windows.Forms.ColorDepth.Depth32Bit;
             this.imgListToolbar.ImageSize = new System.Drawing.Size(32, 32);

@@ -167,14 +167,14 @@ namespace lat
 					SizeF sizeMethod = e.Graphics.MeasureString(row["FieldCaption"].ToString(), font, 39);
 					if (!bMeasureOnly)
 					{
-						RectangleF rectMethod = new RectangleF(LAB_LEFT + 45, yStart + y, 39, sizeMethod.Height);
+						RectangleF rectMethod = new RectangleF(LAB_LEFT + LABCAP_WIDTH, yStart + y, 39, sizeMethod.Height);
 						e.Graphics.DrawString(row["FieldCaption"].ToString(), font, brush, rectMethod);
 					}
 
 					SizeF sizeComment = e.Graphics.MeasureString(GetFieldCaption(LabID + "_3"), font, 39);
 					if (!bMeasureOnly)
 					{
-						RectangleF rectComment = new RectangleF(LAB_LEFT + 45 + 39, yStart + y, 39, sizeComment.Height);
+						RectangleF rectComment = new RectangleF(LAB_LEFT + LABCAP_WIDTH + 39, yStart + y, 39, sizeComment.Height);
 						e.Graphics.DrawString(GetFieldCaption(LabID + "_3"), font, brush, rectComment);
 					}
 
@@ -182,18 +182,18 @@ namespace lat
 					SizeF sizeChanges = e.Graphics.MeasureString(GetFieldCaption(LabID + "_ch"), font, 39);
 					if (!bMeasureOnly)
 					{
-						RectangleF rectChanges = new RectangleF(LAB_LEFT + 45 + 2 * 39, yStart + y, 39, sizeChanges.Height);
+						RectangleF rectChanges = new RectangleF(LAB_LEFT + LABCAP_WIDTH + 2 * 39, yStart + y, 39, sizeChanges.Height);
 						e.Graphics.DrawString(GetFieldCaption(LabID + "_ch"), font, brush, rectChanges);
 					}
 
 					y += System.Math.Max(sizeChanges.Height, System.Math.Max(sizeMethod.Height, sizeComment.Height));
 
 					Pen pen = new Pen(Color.Black, LABLINE_THICKNESS);
-					e.Graphics.DrawLine(pen, LAB_LEFT + 45, yStart, LAB_LEFT + 45, yStart + y);
-					e.Graphics.DrawLine(pen, LAB_LEFT + 45 + 39, yStart, LAB_LEFT + 45 + 39, yStart + y);
-					e.Graphics.DrawLine(pen, LAB_LEFT + 45 + 2 * 39, yStart, LAB_LEFT + 45 + 2 * 39, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + LABCAP_WIDTH, yStart, LAB_LEFT + LABCAP_WIDTH, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + LABCAP_WIDTH + 39, yStart, LAB_LEFT + LABCAP_WIDTH + 39, yStart + y);
+					e.Graphics.DrawLine(pen, LAB_LEFT + LABCAP_WIDTH + 2 * 39, yStart, LAB_LEFT + LABCAP_WIDTH + 2 * 39, yStart + y);
 					e.Graphics.DrawLine(pen, LAB_LEFT + 145, yStart, LAB_LEFT + 145, yStart + y);
-					e.Graphics.DrawLine(pen, LAB_LEFT + 45, yStart, LAB_LEFT + 145, yStart);
+					e.Graphics.DrawLine(pen, LAB_LEFT + LABCAP_WIDTH, yStart, LAB_LEFT + 145, yStart);
                return(y);
 				}
 
@@ -232,7 +232,7 @@ namespace lat
 					SizeF sizeValBefore = e.Graphics.MeasureString(val, font, LABVAL_WIDTH, strFormatRight);
 					if (!bMeasureOnly)
 					{
-						RectangleF rectValBefore = new RectangleF(45 + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeValBefore.Height);
+						RectangleF rectValBefore = new RectangleF(LABCAP_WIDTH + LAB_LEFT, yStart + y, LABVAL_WIDTH, sizeValBefore.Height);
 						e.Graphics.DrawString(val, font, brush, rectValBefore, strFormatRight);
 					}
 
@@ -656,10 +656,10 @@ namespace lat
 
 					stringFormat.Alignment = StringAlignment.Center;
 					e.Graphics.DrawString(GetFieldCaption("BIRTHDATE") + " " + strBirthdate, font10Bold, brushBlack, HEADER_CENTER, PATHEADER_ROW1_TOP, stringFormat);
-					e.Graphics.DrawString(GetFieldCaption("OUTPATIENT") + " " + ((Control) DB.GetDropDown("OUTPATIENT")).Text, font10Bold, brushBlack, HEADER_CENTER, PATHEADER_ROW2_TOP, stringFormat);
+					e.Graphics.DrawString(GetFieldCaption("OUTPATIENT") + " " + DB.GetDropDown("OUTPATIENT").Text, font10Bold, brushBlack, HEADER_CENTER, PATHEADER_ROW2_TOP, stringFormat);
 
 					stringFormat.Alignment = StringAlignment.Far;
-					e.Graphics.DrawString(GetFieldCaption("SEX") +" "+ ((Control) DB.GetDropDown("SEX")).Text, font10Bold, brushBlack, HEADER_RIGHT, PATHEADER_ROW1_TOP, stringFormat);
+					e.Graphics.DrawString(GetFieldCaption("SEX") +" "+ DB.GetDropDown("SEX").Text, font10Bold, brushBlack, HEADER_RIGHT, PATHEADER_ROW1_TOP, stringFormat);
 					e.Graphics.DrawString(DB.GetString("DRINKINGTYPE") + " " + m_strDrinkingType, font10Bold, brushBlack, HEADER_RIGHT, PATHEADER_ROW2_TOP, stringFormat);
 
 					// horizontale Linie zwischen Pat-Header und Daten

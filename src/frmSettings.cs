@@ -247,11 +247,9 @@ namespace lat
 				this.cmbLanguage.SuperBack = true;
 				this.cmbLanguage.MaxDropDownItems = ((short)(10));
 
-				int	i=0;
 				foreach (DataRow lang in GLOBAL.dtLanguages.Rows)
 				{
 					cmbLanguage.AddItem(lang["LANGNATIVENAME"].ToString());
-					i++;
 				}
 		}
 		internal static string Lookup(string keyfield, string key, string lookupfield)
@@ -266,12 +264,12 @@ namespace lat
 
 		private void InitData()
 		{
-			string strLanguage	= Convert.ToString(AppConfig.GetConfigValue("Language", "EN"));
+			string strLanguage	= AppConfig.GetConfigValue("Language", "EN");
 			
 			cmbLanguage.Text	= Lookup("LANGID", strLanguage, "LANGNATIVENAME");
-			txtDataFile.Text	= Convert.ToString(AppConfig.GetConfigValue("DataFile", "$APPDIR\\data\\lat3data.mdb"));
-			txtLocation.Text	= Convert.ToString(AppConfig.GetConfigValue("Location", ""));
-			txtSublocation.Text		= Convert.ToString(AppConfig.GetConfigValue("SubLocation", ""));
+			txtDataFile.Text	= AppConfig.GetConfigValue("DataFile", "$APPDIR\\data\\lat3data.mdb");
+			txtLocation.Text	= AppConfig.GetConfigValue("Location", "");
+			txtSublocation.Text		= AppConfig.GetConfigValue("SubLocation", "");
 		}
 
 		private void frmSettings_Load(object sender, System.EventArgs e)
