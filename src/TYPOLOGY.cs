@@ -462,25 +462,25 @@ namespace lat
             }
             else
             {
-                bool doIIIooIV = false;
+                bool typeIIICriteria = false;
                 if (DB.GetFieldString("PERIODICITY_DRINKING_BEHAVIOR") == "PERIODICITY" 
                 || DB.GetFieldString("SLEEP_DISTURBANCES") == "INTERRUPTED" 
                 || DB.GetFieldString("DEPRESSED_MOOD") == "MOOD_DISORDER" 
                 || DB.GetFieldString("SUICIDAL_TENDENCIES") == "INDEPENDENT_ALCOHOL")
                 {
-                    doIIIooIV = true;
+                    typeIIICriteria = true;
                 }
 
                 if (DB.GetFieldString("BEDWETTING") == "YES")
                 {
-                    if (doIIIooIV)
+                    if (typeIIICriteria)
                         return "III";
                     else
                         return "IV";
                 }
                 else
                 {
-                    if (doIIIooIV)
+                    if (typeIIICriteria)
                         return "III";
                     else
                     {
